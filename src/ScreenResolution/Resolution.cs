@@ -1,0 +1,10 @@
+using UnityEngine;
+
+namespace BelmeZa
+{
+    public interface IScreenProvider
+    {
+        int width { get; }
+        int height { get; }
+    }
+}
