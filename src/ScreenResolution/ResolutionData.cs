@@ -21,7 +21,7 @@ namespace BelmeZa
         }
     }
 
-    public class ResolutionIglooConfig: ScriptableObject
+    public class ResolutionIglooConfig: ScriptableObject, IResolutionConfig
     {
         private static ResolutionIglooConfig s_Instance;
 
@@ -103,6 +103,27 @@ namespace BelmeZa
             {
                 return Instance.m_ResolutionData[CurrentResolution];
             }
+        }
+
+        int IResolutionConfig.CurrentResolution
+        {
+            get { return m_CurrentResolution; }
+            set { m_CurrentResolution = value; }
+        }
+
+        List<ResolutionData> IResolutionConfig.Resolutions
+        {
+            get { return m_ResolutionData; }
+        }
+
+        public void AddResolutions(IEnumerable<ResolutionData> aResolutions)
+        {
+            if (m_ResolutionData == null)
+            {
+                m_ResolutionData = new List<ResolutionData>();
+            }
+
+            m_ResolutionData.AddRange(aResolutions);
         }
 
         public void ClearResolutions()

@@ -5,7 +5,7 @@ using BelmeZa.Logging;
 
 namespace BelmeZa
 {
-    public class ResolutionManager
+    public class ResolutionManager : IResolutionManager
     {
         public readonly static IglooPath s_ResolutionEnumPath = IglooPath.SCRIPT.Create("Resolutio/{0}.cs");
 
@@ -29,6 +29,21 @@ namespace BelmeZa
             {
                 return Application.isEditor ? ResolutionIglooConfig.Instance.m_CurrentResolution : BestResolution.m_ResolutionIndex;
             }
+        }
+
+        ResolutionData IResolutionManager.BestResolution
+        {
+            get { return BestResolution; }
+        }
+
+        int IResolutionManager.BestResolutionIndex
+        {
+            get { return BestResolutionIndex; }
+        }
+
+        float IResolutionManager.CurrentResolutionRefRatio
+        {
+            get { return CurrentResolutionRefRatio; }
         }
 
         private static ResolutionData FindBestCurrentResolution(ResolutionIglooConfig aConfig)
