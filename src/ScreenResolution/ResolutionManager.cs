@@ -54,15 +54,15 @@ namespace BelmeZa
                     typeof(ResolutionManager).Name, IglooPath.SCREEN_RESOLUTION_CONFIG.FileName()));
             }
 
-            int aScreenHeight = Screen.height;
+            int lScreenHeight = Screen.height;
             ResolutionData lData = null;
 
-            foreach (ResolutionData aResData in aConfig.m_ResolutionData)
+            foreach (ResolutionData lResData in aConfig.m_ResolutionData)
             {
-                if (aScreenHeight >= aResData.m_MinHeight &&
-                    aScreenHeight <= aResData.m_MaxHeight)
+                if (lScreenHeight >= lResData.m_MinHeight &&
+                    lScreenHeight <= lResData.m_MaxHeight)
                 {
-                    lData = aResData;
+                    lData = lResData;
                     break;
                 }
             }
@@ -77,7 +77,7 @@ namespace BelmeZa
             }
 
             m_Logger.LogFormat(LogType.Log, "{0}::FindBestCurrentResolution - Best Resolution found is {1}\n" +
-                           "Screen.height={2}, Screen.orientation={3}", typeof(ResolutionManager).Name, lData, aScreenHeight, Screen.orientation);
+                           "Screen.height={2}, Screen.orientation={3}", typeof(ResolutionManager).Name, lData, lScreenHeight, Screen.orientation);
             
             return lData;
         }
