@@ -21,14 +21,14 @@ namespace BelmeZa.Tests
             ForgetLoadedConfig();
         }
 
-        // The module keeps its answers in s_ statics for the life of the process, as a player does.
+        // The module keeps its answers in s_ statics for the life of the process, as a player does; its logger stays.
         private static void ForgetLoadedConfig()
         {
             foreach (Type lType in new Type[] { typeof(ResolutionManager), typeof(ResolutionIglooConfig) })
             {
                 foreach (FieldInfo lField in lType.GetFields(BindingFlags.Static | BindingFlags.NonPublic))
                 {
-                    if (lField.Name.StartsWith("s_"))
+                    if (lField.Name.StartsWith("s_") && lField.FieldType != typeof(BelmeZa.Logging.TaggedLogger))
                     {
                         lField.SetValue(null, null);
                     }

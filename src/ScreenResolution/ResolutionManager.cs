@@ -9,7 +9,7 @@ namespace BelmeZa
     {
         public readonly static IglooPath s_ResolutionEnumPath = IglooPath.SCRIPT.Create("Resolutio/{0}.cs");
 
-        private static TaggedLogger m_Logger = TaggedLogger.Get(typeof(ResolutionManager).ToString());
+        private static TaggedLogger s_Logger = TaggedLogger.Get(typeof(ResolutionManager).ToString());
 
         private static ResolutionData s_BestResolution;
         private static ResolutionData s_MainResolution;
@@ -71,12 +71,12 @@ namespace BelmeZa
             {
                 lData = aConfig.m_ResolutionData[0];
 
-                m_Logger.LogFormat(LogType.Warning, "{0}::FindBestCurrentResolution - Found no resolution because that fits with the current device.\n" +
+                s_Logger.LogFormat(LogType.Warning, "{0}::FindBestCurrentResolution - Found no resolution because that fits with the current device.\n" +
                                       "Make sure you have correctly set your Resolutions in the Atlas Maker tool.\n" +
                                       "Will use the first resolution as a default.", typeof(ResolutionManager).Name);
             }
 
-            m_Logger.LogFormat(LogType.Log, "{0}::FindBestCurrentResolution - Best Resolution found is {1}\n" +
+            s_Logger.LogFormat(LogType.Log, "{0}::FindBestCurrentResolution - Best Resolution found is {1}\n" +
                            "Screen.height={2}, Screen.orientation={3}", typeof(ResolutionManager).Name, lData, lScreenHeight, Screen.orientation);
             
             return lData;
