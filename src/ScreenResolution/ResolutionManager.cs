@@ -103,7 +103,7 @@ namespace BelmeZa
                 }
 
 
-                return (float)(s_ResolutionRefRatio ?? (s_ResolutionRefRatio = (float)ResolutionIglooConfig.CurrentResolutionData.m_ReferenceHeight / (float)MainResolutionReference.m_ReferenceHeight)); 
+                return (float)(s_ResolutionRefRatio ?? (s_ResolutionRefRatio = (float)ResolutionIglooConfig.CurrentResolutionData.m_ReferenceHeight / MainResolutionReference.m_ReferenceHeight)); 
             }
         }
 
